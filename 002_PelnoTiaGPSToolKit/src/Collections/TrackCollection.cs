@@ -1,0 +1,51 @@
+using System.Collections;
+
+namespace PelnoTia.GPSToolKit.Collections
+{
+	/// <summary>
+	/// Summary description for TrackCollection.
+	/// </summary>
+	public class TrackCollection : CollectionBase
+	{
+		#region Methods
+
+		/// <summary>
+		/// Adds a Track into the collection
+		/// </summary>
+		/// <param name="pos">The index the track is to be inserted at</param>
+		/// <param name="track">The Track to be inserted</param>
+		public void Insert(int pos, Track track)
+		{
+			// pos must lie between 0 and Count inclusive; anything else throws
+			// ArgumentOutOfRangeException.
+			List.Insert(pos, track);
+		}
+
+		/// <summary>
+		/// removes a track from the collection
+		/// </summary>
+		/// <param name="track">The track to remove</param>
+		public void Remove(Track track)
+		{
+			// Removing a track that is not in the collection throws ArgumentException.
+			List.Remove(track);
+		}
+		#endregion
+
+		#region Properties
+		/// <summary>
+		/// Sets a track at the specified position
+		/// </summary>
+		public Track this[int pos]
+		{
+			// This indexer only has a setter. Reading by index has to go through the list
+			// interface.
+			set 
+			{
+				List[pos] = value;
+			}
+
+		}
+		#endregion
+	}
+}
