@@ -30,7 +30,7 @@ namespace PelnoTia.GPSToolKit
 	/// <summary>
 	/// Describes a change in fix as required by SetFixPeriodicUpdates.
 	/// </summary>
-	public class PositionUpdateEventArgs : EventArgs
+	public partial class PositionUpdateEventArgs : EventArgs
 	{
 		/// <summary>
 		/// Last update time

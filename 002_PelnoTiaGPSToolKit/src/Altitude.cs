@@ -15,6 +15,7 @@ namespace PelnoTia.GPSToolKit
 		/// </summary>
 		public Altitude(double meters)
 		{
+			this.Meters = meters;
 		}
 		#endregion
 	}

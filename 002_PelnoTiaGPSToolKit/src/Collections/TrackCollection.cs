@@ -9,6 +9,26 @@ namespace PelnoTia.GPSToolKit.Collections
 	{
 		#region Methods
 
+		/// <summary>Appends a track to the end of the collection.</summary>
+		/// <param name="track">Track to add</param>
+		/// <returns>Index where track was added</returns>
+		public int Add(Track track)
+		{
+			return List.Add(track);
+		}
+
+		/// <summary>Creates a new collection from the existing collection.</summary>
+		public TrackCollection Clone()
+		{
+			// Shallow, as RouteCollection.Clone: both collections hold the same Track objects.
+			TrackCollection newCollection = new TrackCollection();
+
+			foreach (Track track in List)
+				newCollection.Add(track);
+
+			return newCollection;
+		}
+
 		/// <summary>
 		/// Adds a Track into the collection
 		/// </summary>

@@ -1,0 +1,86 @@
+using System;
+using PelnoTia.GPSToolKit.NMEA.Exceptions;
+
+namespace PelnoTia.GPSToolKit.NMEA.Sentences
+{
+	/// <summary>$GPRMC</summary>
+	/// <exception cref="InvalidNMEASentenceException">Sentence is formatted incorrectly or contains invalid data</exception>
+	internal class GPRMCSentence : NMEASentence
+	{
+		public System.DateTime	FixDateTime;
+		public bool				FixGood = false;
+		public NMEAPosition		NmeaPosition = new NMEAPosition();
+
+		/// <summary>
+		/// Each of these stays null when its field is empty.
+		/// </summary>
+		public Speed			Speed;
+		public Angle			TrueCourse;
+		public Angle			MagVariation;
+
+		public GPRMCSentence(string sentence)
+		{
+			if(!ValidateChecksum(ref sentence))
+				throw new InvalidNMEASentenceException();
+
+			char[] delim = {','};
+			// Fields: 1 time, 2 status, 3-6 position, 7 speed in knots, 8 true course, 9 date
+			// ddmmyy, 10 magnetic variation, 11 its E/W.
+			string[] sentences = sentence.Split(delim);
+
+			try
+			{
+				string time = sentences[1];
+				string date = sentences[9];
+
+				// The two-digit year is taken as 20yy.
+				FixDateTime = new System.DateTime(2000 + Convert.ToInt32(date.Substring(4, 2)),
+					Convert.ToInt32(date.Substring(2, 2)), Convert.ToInt32(date.Substring(0, 2)),
+					Convert.ToInt32(time.Substring(0, 2)), Convert.ToInt32(time.Substring(2, 2)),
+					Convert.ToInt32(time.Substring(4, 2)));
+			}
+			catch{}
+
+			try
+			{
+				FixGood = (sentences[2] == "A" || sentences[2] == "a");
+			}
+			catch{}
+
+			try
+			{
+				NmeaPosition = new NMEAPosition(sentences[3], sentences[4], sentences[5], sentences[6]);
+			}
+			catch{}
+
+			try
+			{
+				if(sentences[7] != String.Empty)
+					Speed = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(sentences[7])));
+			}
+			catch{}
+
+			try
+			{
+				if(sentences[8] != String.Empty)
+					TrueCourse = new Angle(Convert.ToDouble(sentences[8]));
+			}
+			catch{}
+
+			try
+			{
+				if(sentences[10] != String.Empty)
+				{
+					double variation = Convert.ToDouble(sentences[10]);
+
+					// West is negative.
+					if(sentences[11] == "W" || sentences[11] == "w")
+						variation = -variation;
+
+					MagVariation = new Angle(variation);
+				}
+			}
+			catch{}
+		}
+	}
+}
