@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using PelnoTia.GPSToolKit.Garmin.Exceptions;
+using PelnoTia.GPSToolKit.Serial;
 
 namespace PelnoTia.GPSToolKit.Garmin.LinkProtocol.PhysicalProtocol
 {
