@@ -2,7 +2,6 @@ using System;
 using PelnoTia.GPSToolKit.Collections;
 using PelnoTia.GPSToolKit.Exceptions;
 using System.Windows.Forms;
-using System.Reflection;
 
 namespace PelnoTia.GPSToolKit
 {
@@ -12,12 +11,12 @@ namespace PelnoTia.GPSToolKit
 	internal abstract class GPSDevice
 	{
 		#region Event Handlers
-		protected GPSToolKit.GPSConnectedHandler m_GPSConnectedHandler;
-		protected GPSToolKit.GPSDisconnectedHandler m_GPSDisconnectedHandler;
-		protected GPSToolKit.PositionUpdateHandler m_PositionUpdateHandler;
-		protected GPSToolKit.SatelliteUpdateHandler m_SatelliteUpdateHandler;
-		protected GPSToolKit.NavigationUpdateHandler m_NavigationUpdateHandler;
-		protected GPSToolKit.RawDataReceivedHandler m_RawDataReceivedHandler;
+		protected internal GPSToolKit.GPSConnectedHandler m_GPSConnectedHandler;
+		protected internal GPSToolKit.GPSDisconnectedHandler m_GPSDisconnectedHandler;
+		protected internal GPSToolKit.PositionUpdateHandler m_PositionUpdateHandler;
+		protected internal GPSToolKit.SatelliteUpdateHandler m_SatelliteUpdateHandler;
+		protected internal GPSToolKit.NavigationUpdateHandler m_NavigationUpdateHandler;
+		protected internal GPSToolKit.RawDataReceivedHandler m_RawDataReceivedHandler;
 		#endregion
 
 		#region Fields
@@ -200,17 +199,13 @@ namespace PelnoTia.GPSToolKit
 				{
 					// loop to all delegates
 					Delegate[] handlers = m_GPSConnectedHandler.GetInvocationList();
-					// get Field Info of _target field
-					FieldInfo t = typeof( Delegate ).GetField( 
-						"_target", 
-						BindingFlags.Instance |  BindingFlags.NonPublic );
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
 						GPSToolKit.GPSConnectedHandler ep1= (GPSToolKit.GPSConnectedHandler)del;
 
 						// save the target, null for static methods
-						object o = t.GetValue( ep1 );
+						object o = ep1.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
@@ -244,17 +239,13 @@ namespace PelnoTia.GPSToolKit
 				{
 					// loop to all delegates
 					Delegate[] handlers = m_GPSDisconnectedHandler.GetInvocationList();
-					// get Field Info of _target field
-					FieldInfo t = typeof( Delegate ).GetField( 
-						"_target", 
-						BindingFlags.Instance |  BindingFlags.NonPublic );
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
 						GPSToolKit.GPSDisconnectedHandler ep1= (GPSToolKit.GPSDisconnectedHandler)del;
 
 						// save the target, null for static methods
-						object o = t.GetValue( ep1 );
+						object o = ep1.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
@@ -287,17 +278,13 @@ namespace PelnoTia.GPSToolKit
 				{
 					// loop to all delegates
 					Delegate[] handlers = m_PositionUpdateHandler.GetInvocationList();
-					// get Field Info of _target field
-					FieldInfo t = typeof( Delegate ).GetField( 
-						"_target", 
-						BindingFlags.Instance |  BindingFlags.NonPublic );
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
 						GPSToolKit.PositionUpdateHandler ep1= (GPSToolKit.PositionUpdateHandler)del;
 
 						// save the target, null for static methods
-						object o = t.GetValue( ep1 );
+						object o = ep1.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
@@ -330,17 +317,13 @@ namespace PelnoTia.GPSToolKit
 				{
 					// loop to all delegates
 					Delegate[] handlers = m_SatelliteUpdateHandler.GetInvocationList();
-					// get Field Info of _target field
-					FieldInfo t = typeof( Delegate ).GetField( 
-						"_target", 
-						BindingFlags.Instance |  BindingFlags.NonPublic );
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
 						GPSToolKit.SatelliteUpdateHandler ep1= (GPSToolKit.SatelliteUpdateHandler)del;
 
 						// save the target, null for static methods
-						object o = t.GetValue( ep1 );
+						object o = ep1.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
@@ -373,17 +356,13 @@ namespace PelnoTia.GPSToolKit
 				{
 					// loop to all delegates
 					Delegate[] handlers = m_NavigationUpdateHandler.GetInvocationList();
-					// get Field Info of _target field
-					FieldInfo t = typeof( Delegate ).GetField( 
-						"_target", 
-						BindingFlags.Instance |  BindingFlags.NonPublic );
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
 						GPSToolKit.NavigationUpdateHandler ep1= (GPSToolKit.NavigationUpdateHandler)del;
 
 						// save the target, null for static methods
-						object o = t.GetValue( ep1 );
+						object o = ep1.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
@@ -416,17 +395,13 @@ namespace PelnoTia.GPSToolKit
 				{
 					// loop to all delegates
 					Delegate[] handlers = m_RawDataReceivedHandler.GetInvocationList();
-					// get Field Info of _target field
-					FieldInfo t = typeof( Delegate ).GetField( 
-						"_target", 
-						BindingFlags.Instance |  BindingFlags.NonPublic );
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
 						GPSToolKit.RawDataReceivedHandler ep1= (GPSToolKit.RawDataReceivedHandler)del;
 
 						// save the target, null for static methods
-						object o = t.GetValue( ep1 );
+						object o = ep1.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )

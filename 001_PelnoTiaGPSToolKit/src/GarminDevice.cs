@@ -91,7 +91,7 @@ namespace PelnoTia.GPSToolKit
 			/// Opens the port, then must get a product reply and a position-stream ACK before
 			/// returning; any failure closes the port and rethrows.
 			/// </summary>
-			public GarminDevice(string PortName, int BaudRate, GPSConnectedHandler GPSConnected, GPSDisconnectedHandler GPSDisconnected, PositionUpdateHandler  PositionUpdate , RawDataReceivedHandler RawDataReceived)
+			public GarminDevice(string PortName, int BaudRate, GPSToolKit.GPSConnectedHandler GPSConnected, GPSToolKit.GPSDisconnectedHandler GPSDisconnected, GPSToolKit.PositionUpdateHandler  PositionUpdate , GPSToolKit.RawDataReceivedHandler RawDataReceived)
 			{
 				try
 				{
@@ -198,6 +198,7 @@ namespace PelnoTia.GPSToolKit
 					m_Waypoints  = new PelnoTia.GPSToolKit.Collections.WaypointCollection();
 					m_Routes = new PelnoTia.GPSToolKit.Collections.RouteCollection();
 					m_Tracks  = new PelnoTia.GPSToolKit.Collections.TrackCollection();
+					m_Track = new Track(String.Empty);
 
 				}
 				else if (e.Packet.GetType() == typeof(TrackHeaderPacket))
@@ -218,13 +219,9 @@ namespace PelnoTia.GPSToolKit
 					{
 					}
 
-					// The header is added as its own empty track and a fresh m_Track takes the
-					// points that follow; the completion packet adds that track only if it got any
-					// points.
+					// Each header starts a named track that takes the points that follow.
 					m_Track = new Track(TrackHeader.Name);
 					m_Tracks.Add(m_Track);
-
-					m_Track =new Track(String.Empty);
 
 				}
 				else if (e.Packet.GetType() == typeof(TrackPointDataPacket))
@@ -253,6 +250,9 @@ namespace PelnoTia.GPSToolKit
 
 					ParsedTrackPoint = TrackPoint.ToTrackPoint();
 
+					// A receiver that sends no headers gets its points as one unnamed track.
+					if (m_Tracks.Count == 0)
+						m_Tracks.Add(m_Track);
 					m_Track.TrackPoints.Add(ParsedTrackPoint);
 
 					// Wakes the waiting download loop so its timeout restarts for each record.
@@ -357,13 +357,6 @@ namespace PelnoTia.GPSToolKit
 					}
 					else if (TransferCompletePacket.CommandID == CommandIDTable.GetCommandID(PelnoTia.GPSToolKit.Garmin.CommandIDTable.Commands.Transfer_Trk))
 					{
-						// Keeps the trailing track only when points came after the last header, so
-						// a header alone is not added twice.
-						if (m_Track.TrackPoints.Count > 0)
-						{
-							m_Tracks.Add(m_Track);
-						}
-
 						SetEvent(m_UpdateEvents.TrackTransferComplete);
 					}
 				}

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.IO.Ports;
 using Microsoft.CompactFramework.Design;
+using PelnoTia.GPSToolKit.Exceptions;
 
 namespace PelnoTia.GPSToolKit
 {
@@ -11,7 +12,7 @@ namespace PelnoTia.GPSToolKit
 	/// <summary>
 	/// Carries no data. Handlers read the current fix from the toolkit's own properties.
 	/// </summary>
-	public class PositionUpdateEventArgs : EventArgs 
+	public partial class PositionUpdateEventArgs : EventArgs 
 	{
 		/// <summary>
 		/// Initializes a new <see cref="PositionUpdateEventArgs"/>
@@ -33,7 +34,13 @@ namespace PelnoTia.GPSToolKit
 		/// </summary>
 		public SatelliteUpdateEventArgs(SortedList newInViewList) 
 		{
+			Satellites = new Collections.SatelliteCollection(newInViewList);
 		}
+
+		/// <summary>
+		/// The satellites in view.
+		/// </summary>
+		public readonly Collections.SatelliteCollection Satellites;
 	}
 
 	/// <summary>
@@ -66,30 +73,13 @@ namespace PelnoTia.GPSToolKit
 		/// </summary>
 		public NavigationUpdateEventArgs(NavData navData) 
 		{
-
-		}
-	}
-
-	/// <summary>
-	/// One overload also takes the sentence text alongside the raw bytes.
-	/// </summary>
-	public class RawDataReceivedEventArgs : EventArgs 
-	{
-		/// <summary>
-		/// Initializes a new <see cref="RawDataReceivedEventArgs"/>
-		/// constructor.
-		/// </summary>
-		public RawDataReceivedEventArgs(byte[] rawData) 
-		{
+			NavData = new NavData(navData);
 		}
 
 		/// <summary>
-		/// Initializes a new <see cref="RawDataReceivedEventArgs"/>	 constructor.
+		/// The navigation data when the event was raised.
 		/// </summary>
-		public RawDataReceivedEventArgs(string sentence, byte[] rawData) 
-		{
-		}
-
+		public readonly NavData NavData;
 	}
 
 	#endregion
@@ -100,6 +90,11 @@ namespace PelnoTia.GPSToolKit
 	[DesktopCompatible(true)]
 	public class GPSToolKit : System.ComponentModel.Component
 	{
+		/// <summary>
+		/// The value a measurement returns while it holds no valid data.
+		/// </summary>
+		public const short DATA_NOT_VALID = -1;
+
 		#region GPS Events
 
 		/// <summary>
@@ -158,13 +153,17 @@ namespace PelnoTia.GPSToolKit
 			[DescriptionAttribute("Fired when GPS position is updated.")]
 			add 
 			{
-				
+				m_GPSConnectedHandler += value;
+				if (m_Device != null)
+					m_Device.m_GPSConnectedHandler += value;
 			}
 
 			[DescriptionAttribute("Fired when GPS position is updated.")]
 			remove 
 			{
-				
+				m_GPSConnectedHandler -= value;
+				if (m_Device != null)
+					m_Device.m_GPSConnectedHandler -= value;
 			}
 
 		}
@@ -187,13 +186,17 @@ namespace PelnoTia.GPSToolKit
 			[DescriptionAttribute("Fired when GPS position is updated.")]
 			add
 			{
-				
+				m_PositionUpdateHandler += value;
+				if (m_Device != null)
+					m_Device.m_PositionUpdateHandler += value;
 			}
 
 			[DescriptionAttribute("Fired when GPS position is updated.")]
 			remove
 			{
-				
+				m_PositionUpdateHandler -= value;
+				if (m_Device != null)
+					m_Device.m_PositionUpdateHandler -= value;
 			}
 		
 		}
@@ -208,13 +211,17 @@ namespace PelnoTia.GPSToolKit
 			[DescriptionAttribute("Fired when new satellite information has been received from the GPS.")]
 			add
 			{
-				
+				m_SatelliteUpdateHandler += value;
+				if (m_Device != null)
+					m_Device.m_SatelliteUpdateHandler += value;
 			}
 
 			[DescriptionAttribute("Fired when new satellite information has been received from the GPS.")]
 			remove
 			{
-				
+				m_SatelliteUpdateHandler -= value;
+				if (m_Device != null)
+					m_Device.m_SatelliteUpdateHandler -= value;
 			}
 
 		}
@@ -230,13 +237,17 @@ namespace PelnoTia.GPSToolKit
 			[DescriptionAttribute("Fired when the new navigational information has been received from the GPS.")]
 			add
 			{
-				
+				m_NavigationUpdateHandler += value;
+				if (m_Device != null)
+					m_Device.m_NavigationUpdateHandler += value;
 			}
 
 			[DescriptionAttribute("Fired when the new navigational information has been received from the GPS.")]
 			remove
 			{
-				
+				m_NavigationUpdateHandler -= value;
+				if (m_Device != null)
+					m_Device.m_NavigationUpdateHandler -= value;
 			}
 
 		}
@@ -251,16 +262,30 @@ namespace PelnoTia.GPSToolKit
 			[DescriptionAttribute("Fired when a complete NMEA 0183 sentence has been received from the GPS.")]
 			add
 			{
-				
+				m_RawDataReceivedHandler += value;
+				if (m_Device != null)
+					m_Device.m_RawDataReceivedHandler += value;
 			}
 
 			[DescriptionAttribute("Fired when a complete NMEA 0183 sentence has been received from the GPS.")]
 			remove
 			{
-				
+				m_RawDataReceivedHandler -= value;
+				if (m_Device != null)
+					m_Device.m_RawDataReceivedHandler -= value;
 			}
 
 		}
+		#endregion
+
+		#region Fields
+		private GPSDevice m_Device;
+		private Protocol m_Protocol;
+		private GPSConnectedHandler m_GPSConnectedHandler;
+		private PositionUpdateHandler m_PositionUpdateHandler;
+		private SatelliteUpdateHandler m_SatelliteUpdateHandler;
+		private NavigationUpdateHandler m_NavigationUpdateHandler;
+		private RawDataReceivedHandler m_RawDataReceivedHandler;
 		#endregion
 
 		#region Constructors
@@ -270,6 +295,8 @@ namespace PelnoTia.GPSToolKit
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			Close();
+			base.Dispose(disposing);
 		}
 
 		#endregion
@@ -285,6 +312,17 @@ namespace PelnoTia.GPSToolKit
 		/// <param name="newProtocol">The protocol to use.</param>
 		public void Open(string portName, int newBaudRate, Protocol newProtocol)
 		{
+			if (m_Device != null)
+				throw new PortAlreadyOpenException();
+
+			if (newProtocol == Protocol.Garmin)
+				m_Device = new Garmin.GarminDevice(portName, newBaudRate, m_GPSConnectedHandler, GPSDisconnected, m_PositionUpdateHandler, m_RawDataReceivedHandler);
+			else if (newProtocol == Protocol.NMEA0183)
+				m_Device = new NMEA.NMEADevice(portName, newBaudRate, m_GPSConnectedHandler, GPSDisconnected, m_PositionUpdateHandler, m_SatelliteUpdateHandler, m_NavigationUpdateHandler, m_RawDataReceivedHandler);
+			else
+				throw new ArgumentException("Unknown protocol.", "newProtocol");
+
+			m_Protocol = newProtocol;
 		}
 
 		/// <summary>
@@ -292,6 +330,11 @@ namespace PelnoTia.GPSToolKit
 		/// </summary>
 		public void Close()
 		{
+			if (m_Device != null)
+			{
+				m_Device.Dispose();
+				m_Device = null;
+			}
 		}
 
 		/// <summary>
@@ -300,6 +343,7 @@ namespace PelnoTia.GPSToolKit
 		/// <param name="waypoint">The WayPoint to send to the GPS</param>
 		public void AddWaypoint(Waypoint waypoint)
 		{
+			OpenDevice.AddWaypoint(waypoint);
 		}
 
 		/// <summary>
@@ -308,6 +352,7 @@ namespace PelnoTia.GPSToolKit
 		/// <param name="route">The Route to send to the GPS</param>	
 		public void AddRoute(Route route)
 		{	
+			OpenDevice.AddRoute(route);
 		}
 
 		/// <summary>
@@ -316,6 +361,62 @@ namespace PelnoTia.GPSToolKit
 		/// <param name="track">The Track to send to the GPS</param>
 		public void AddTrack(Track track)
 		{
+			OpenDevice.AddTrack(track);
+		}
+
+		/// <summary>
+		/// Gets the product data of the GPS.
+		/// </summary>
+		public GPSInfo GetGPSInfo()
+		{
+			return OpenDevice.GetGPSInfo();
+		}
+
+		/// <summary>
+		/// Gets all waypoints stored in the GPS.
+		/// </summary>
+		public Collections.WaypointCollection GetAllWaypoints()
+		{
+			return OpenDevice.GetAllWaypoints();
+		}
+
+		/// <summary>
+		/// Gets all routes stored in the GPS.
+		/// </summary>
+		public Collections.RouteCollection GetAllRoutes()
+		{
+			return OpenDevice.GetAllRoutes();
+		}
+
+		/// <summary>
+		/// Gets all tracks stored in the GPS.
+		/// </summary>
+		public Collections.TrackCollection GetAllTracks()
+		{
+			return OpenDevice.GetAllTracks();
+		}
+
+		/// <summary>
+		/// Writes text to the GPS as it is.
+		/// </summary>
+		/// <param name="text">The text to write</param>
+		/// <returns>The number of bytes written</returns>
+		public int WriteRawToGPS(string text)
+		{
+			return OpenDevice.WriteRawToGPS(text);
+		}
+
+		/// <summary>
+		/// The device of the open port; throws PortClosedException while no port is open.
+		/// </summary>
+		private GPSDevice OpenDevice
+		{
+			get
+			{
+				if (m_Device == null)
+					throw new PortClosedException();
+				return m_Device;
+			}
 		}
 
 		#endregion
@@ -330,6 +431,7 @@ namespace PelnoTia.GPSToolKit
 		/// <remarks>This method is valid for internal GPS devices only</remarks>
 		public void ShutOffGPS()
 		{
+			OpenDevice.ShutOffGPS();
 		}
 
 		/// <summary>
@@ -340,7 +442,7 @@ namespace PelnoTia.GPSToolKit
 		public DateTime LastPositionUpdateTime
 		{
 			// default(DateTime) is DateTime.MinValue.
-			get { return default(DateTime); }
+			get { return m_Device == null ? default(DateTime) : m_Device.LastPositionUpdateTime; }
 		}
 
 		/// <summary>
@@ -352,7 +454,7 @@ namespace PelnoTia.GPSToolKit
 		{
 			// Position is a class, so this default is null. Callers must check for null before
 			// reading IsValid.
-			get { return default(Position); }
+			get { return m_Device == null ? default(Position) : m_Device.CurrentPosition; }
 		}
 
 		
@@ -364,7 +466,7 @@ namespace PelnoTia.GPSToolKit
 		public Speed Speed
 		{
 			// Speed is a class, so this default is null.
-			get { return default(Speed); }
+			get { return m_Device == null ? default(Speed) : m_Device.CurrentSpeed; }
 		}
 
 		/// <summary>
@@ -375,7 +477,7 @@ namespace PelnoTia.GPSToolKit
 		public Angle TrueCourse
 		{
 			// Angle is a class, so this default is null.
-			get { return default(Angle); }
+			get { return m_Device == null ? default(Angle) : m_Device.CurrentTrueCourse; }
 		}
 
 		/// <summary>
@@ -387,7 +489,7 @@ namespace PelnoTia.GPSToolKit
 		public ExtendedFixData ExtendedFixData
 		{
 			// ExtendedFixData is a class, so this default is null.
-			get { return default(ExtendedFixData);}
+			get { return m_Device == null ? default(ExtendedFixData) : m_Device.ExtendedFixData; }
 		}
 
 		/// <summary>
@@ -398,7 +500,7 @@ namespace PelnoTia.GPSToolKit
 		public Collections.SatelliteCollection Satellites
 		{
 			// This default is null.
-			get { return default(Collections.SatelliteCollection); }
+			get { return m_Device == null ? default(Collections.SatelliteCollection) : m_Device.Satellites; }
 		}
 
 		/// <summary>
@@ -409,7 +511,7 @@ namespace PelnoTia.GPSToolKit
 		public NavData NavigationData
 		{
 			// This default is null.
-			get { return default(NavData); }
+			get { return m_Device == null ? default(NavData) : m_Device.NavigationData; }
 		}
 
 		//GPS connection properties
@@ -417,8 +519,7 @@ namespace PelnoTia.GPSToolKit
 		[DescriptionAttribute("S\"Most GPS units use a baud rate of 4800 or 9600.  If you are unsure of which baud rate your GPS use")]
 		public int BaudRate
 		{
-			// This always returns 0.
-			get { return 0; }
+			get { return m_Device == null ? 0 : m_Device.BaudRate; }
 		}
 
 		/// <summary>
@@ -428,8 +529,7 @@ namespace PelnoTia.GPSToolKit
 		[DescriptionAttribute("The boolean value true if the COM port is open, false otherwise.")]
 		public bool IsPortOpen
 		{
-			// This always reports false.
-			get { return false; }
+			get { return m_Device != null && m_Device.IsPortOpen; }
 		}
 
 		/// <summary>
@@ -439,8 +539,7 @@ namespace PelnoTia.GPSToolKit
 		[CategoryAttribute("GPS status")]
 		public bool IsGPSConnected
 		{
-			// This always reports false.
-			get { return false;}
+			get { return m_Device != null && m_Device.IsGPSConnected; }
 		}
 
 		/// <summary>
@@ -450,8 +549,7 @@ namespace PelnoTia.GPSToolKit
 		[CategoryAttribute("GPS status")]
 		public string PortName
 		{
-			// This always returns an empty string.
-			get { return string.Empty; }
+			get { return m_Device == null ? string.Empty : m_Device.PortName; }
 		}
 
 		/// <summary>
@@ -462,7 +560,7 @@ namespace PelnoTia.GPSToolKit
 		public Protocol Protocol
 		{
 			// default(Protocol) is the zero value of that type.
-			get { return default(Protocol); }
+			get { return m_Device == null ? default(Protocol) : m_Protocol; }
 		}
 		#endregion
 

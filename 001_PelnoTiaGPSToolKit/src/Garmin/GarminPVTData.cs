@@ -91,8 +91,8 @@ namespace PelnoTia.GPSToolKit.Garmin
 
             // calculate heading
             double heading = 0;
-            // When the east component is within tolerance of zero, heading stays 0 whatever the
-            // north component is.
+            // When the east component is within tolerance of zero, the heading is due north (0)
+            // or, moving south, due south (180).
             if (Math.Abs(m_vel_east - 0) > FLOAT_COMPARISON_TOLERANCE)
             {
                 if (m_vel_east > 0)
@@ -108,6 +108,10 @@ namespace PelnoTia.GPSToolKit.Garmin
                     // 315.
                     heading = 270 - Math.Atan(m_vel_north / m_vel_east) * 57.29577951308232;
                 }
+            }
+            else if (m_vel_north < 0)
+            {
+                heading = 180;
             }
 
             // calculate DateTime from Garmin Date/Time values
