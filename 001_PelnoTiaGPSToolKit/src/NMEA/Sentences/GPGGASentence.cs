@@ -25,7 +25,8 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 		public GPGGASentence(string sentence)
 		{
-			ValidateChecksum(ref sentence);
+			if(!ValidateChecksum(ref sentence))
+				throw new InvalidNMEASentenceException();
 
 			char[] delim = {','};
 			string[] sentences = sentence.Split(delim);
@@ -56,17 +57,8 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			try
 			{
-				// Field 2 is also the latitude value, so this test succeeds only if it is a single
-				// A.
-				string ActiveIndicator = sentences[2];
-				
-				if(ActiveIndicator.Length == 1)
-				{
-					if(ActiveIndicator == "A" || ActiveIndicator == "a")
-						FixGood = true;
-					else
-						FixGood = false;
-				}
+				// Field 6 is the fix quality; 0 means no fix.
+				FixGood = Convert.ToInt16(sentences[6]) != 0;
 			}
 			catch{}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
 namespace PelnoTia.GPSToolKit.NMEA.Sentences
 {
@@ -25,7 +26,8 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 		public GPGSASentence(string sentence)
 		{
-			ValidateChecksum(ref sentence);
+			if(!ValidateChecksum(ref sentence))
+				throw new InvalidNMEASentenceException();
 
 			char[] delim = {','};
 			string[] sentences = sentence.Split(delim);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
 namespace PelnoTia.GPSToolKit.NMEA.Sentences
 {
@@ -11,22 +12,23 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 		public GPGSVSentence(string sentence)
 		{
-			ValidateChecksum(ref sentence);
+			if(!ValidateChecksum(ref sentence))
+				throw new InvalidNMEASentenceException();
 
 			char[] delim = {','};
 			// Field 1 is the total sentences, field 2 this sentence's number, field 3 the
 			// satellites in view; each satellite then takes four fields.
 			string[] sentences = sentence.Split(delim);
 
-			short PRN = GPSToolKit.DATA_NOT_VALID;
-			Angle Azimuth = null;
-			Angle Elevation = null;
-			short SNRatio = GPSToolKit.DATA_NOT_VALID;
-
-			// The bound skips the final field; a field that fails to parse keeps the value from
-			// the previous satellite rather than resetting.
+			// The bound skips the final field. Each satellite starts from not-valid values, so a
+			// field that is empty or fails to parse stays not valid.
 			for(int index = 4; index < sentences.Length-1; index += 4)
 			{
+				short PRN = GPSToolKit.DATA_NOT_VALID;
+				Angle Azimuth = new Angle();
+				Angle Elevation = new Angle();
+				short SNRatio = GPSToolKit.DATA_NOT_VALID;
+
 				try //PRN
 				{
 					PRN = Convert.ToInt16(sentences[index]);

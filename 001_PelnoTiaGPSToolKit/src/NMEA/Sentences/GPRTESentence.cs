@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
 namespace PelnoTia.GPSToolKit.NMEA.Sentences
 {
@@ -14,7 +15,8 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 		public GPRTESentence(string sentence)
 		{
-			ValidateChecksum(ref sentence);
+			if(!ValidateChecksum(ref sentence))
+				throw new InvalidNMEASentenceException();
 
 			char[] delim = {','};
 			// Fields are counted from the sentence tag: 1 is total sentences, 2 is this sentence's

@@ -1,0 +1,94 @@
+using System;
+using PelnoTia.GPSToolKit.NMEA.Exceptions;
+
+namespace PelnoTia.GPSToolKit.NMEA.Sentences
+{
+	/// <summary>$GPRMB</summary>
+	/// <exception cref="InvalidNMEASentenceException">Sentence is formatted incorrectly or contains invalid data</exception>
+	internal class GPRMBSentence : NMEASentence
+	{
+		public bool				IsValid = false;
+		public bool				ArrivedAtDest = false;
+		public string			OriginWptName = String.Empty;
+		public string			DestWptName = String.Empty;
+		public NMEAPosition		DestWptNmeaPosition = new NMEAPosition();
+
+		/// <summary>
+		/// Each of these stays not valid when its field is empty.
+		/// </summary>
+		public Distance			CrossTrackError = new Distance();
+		public Distance			DistanceToDestWpt = new Distance();
+		public Angle			TrueBearingToDestWpt = new Angle();
+		public Speed			VelocityTowardDestWpt = new Speed();
+
+		public GPRMBSentence(string sentence)
+		{
+			if(!ValidateChecksum(ref sentence))
+				throw new InvalidNMEASentenceException();
+
+			char[] delim = {','};
+			// Fields: 1 status, 2 cross-track error in nm, 3 steer L/R (not kept), 4 origin id,
+			// 5 destination id, 6-9 destination position, 10 range in nm, 11 true bearing to the
+			// destination, 12 closing velocity in knots, 13 arrival.
+			string[] sentences = sentence.Split(delim);
+
+			try
+			{
+				IsValid = (sentences[1] == "A" || sentences[1] == "a");
+			}
+			catch{}
+
+			try
+			{
+				if(sentences[2] != String.Empty)
+					CrossTrackError = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(sentences[2])));
+			}
+			catch{}
+
+			try
+			{
+				OriginWptName = sentences[4];
+			}
+			catch{}
+
+			try
+			{
+				DestWptName = sentences[5];
+			}
+			catch{}
+
+			try
+			{
+				DestWptNmeaPosition = new NMEAPosition(sentences[6], sentences[7], sentences[8], sentences[9]);
+			}
+			catch{}
+
+			try
+			{
+				if(sentences[10] != String.Empty)
+					DistanceToDestWpt = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(sentences[10])));
+			}
+			catch{}
+
+			try
+			{
+				if(sentences[11] != String.Empty)
+					TrueBearingToDestWpt = new Angle(Convert.ToDouble(sentences[11]));
+			}
+			catch{}
+
+			try
+			{
+				if(sentences[12] != String.Empty)
+					VelocityTowardDestWpt = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(sentences[12])));
+			}
+			catch{}
+
+			try
+			{
+				ArrivedAtDest = (sentences[13] == "A" || sentences[13] == "a");
+			}
+			catch{}
+		}
+	}
+}
