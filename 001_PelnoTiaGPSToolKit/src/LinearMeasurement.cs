@@ -11,10 +11,9 @@ namespace PelnoTia.GPSToolKit
 
         #region constant members
         /// <summary>
-        /// Example: 1852 m * 0.00054 = 1.00008 NM. This is close to, but not exactly, the inverse
-        /// of NM_TO_METERS.
+        /// The inverse of NM_TO_METERS: 1852 m is 1 NM.
         /// </summary>
-        private const double METERS_TO_NM = 0.00054 ;
+        private const double METERS_TO_NM = 0.000539956803 ;
 		private const double METERS_TO_KM = 0.001;
 		private const double METERS_TO_MILES = 0.000621371192;
 		private const double METERS_TO_FEET = 3.2808399;
@@ -22,14 +21,13 @@ namespace PelnoTia.GPSToolKit
         #endregion
 
 		/// <summary>
-		/// Reads the stored field directly, so an unset value gives 0, while the other unit
-		/// properties return a converted DATA_NOT_VALID.
+		/// Reads through Meters, so an unset value gives DATA_NOT_VALID.
 		/// </summary>
 		public double ValueInMeters
 		{
             get 
 			{ 
-				return m_Meters ; 
+				return Meters ; 
 			}
 		}
 		

@@ -189,8 +189,8 @@ namespace PelnoTia.GPSToolKit
             // Seconds come from the fractional minutes. For example, 10.5042 gives min 30.252 and
             // sec 15.12, printed as "010", "30" and "15.1200" with their labels.
             double sec = Math.Abs((min - Math.Floor(min)) * 60);
-            // "00" formats minutes with rounding, not truncation.
-            string output = deg.ToString("000") + DegreesLabel + " " + min.ToString("00") + MinutesLabel + " " + sec.ToString("00.0000") + SecondsLabel;
+            // Whole minutes, as Latitude takes them: "00" alone would round them.
+            string output = deg.ToString("000") + DegreesLabel + " " + Math.Floor(min).ToString("00") + MinutesLabel + " " + sec.ToString("00.0000") + SecondsLabel;
             if (IsWesternHemisphere) return output + " " + WesternHemisphereLabel;
             else return output + " " + EasternHemisphereLabel;
         }
