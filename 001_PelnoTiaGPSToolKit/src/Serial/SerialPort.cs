@@ -50,6 +50,8 @@ namespace PelnoTia.GPSToolKit.Serial
 		private const int O_NONBLOCK = 0x800;
 		private const int F_SETFL = 4;
 		private const short POLLIN = 1;
+		private const short POLLERR = 8;
+		private const short POLLHUP = 0x10;
 		private const uint FIONREAD = 0x541B;
 		private const int TCSANOW = 0;
 		private const int TCIFLUSH = 0;
@@ -218,9 +220,10 @@ namespace PelnoTia.GPSToolKit.Serial
 					continue;
 				}
 
-				if ((fds[0].revents & POLLIN) == 0)
+				if ((fds[0].revents & POLLIN) == 0 || (fds[0].revents & (POLLERR | POLLHUP)) != 0)
 				{
-					// A hang-up or error is reported at every poll; wait instead of spinning.
+					// A hang-up or error (Linux adds POLLIN to it) is reported at every poll; wait
+					// instead of spinning.
 					Thread.Sleep(PollIntervalMs);
 					continue;
 				}
