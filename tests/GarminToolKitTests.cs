@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using PelnoTia.GPSToolKit.Collections;
 using PelnoTia.GPSToolKit.Exceptions;
+using PelnoTia.GPSToolKit.Garmin.Tracks;
 using Xunit;
 
 namespace PelnoTia.GPSToolKit.Tests
@@ -154,6 +157,78 @@ namespace PelnoTia.GPSToolKit.Tests
 				Assert.Equal(47.3, back.TrackPoints[2].Position.Latitude.ValueInDegrees, 6);
 				Assert.Equal("SECOND", ((Track)tracks[1]).Name);
 				Assert.Equal(2, ((Track)tracks[1]).TrackPoints.Count);
+			}
+		}
+
+		[Fact]
+		public void TrackUploadCountsItsHeaderAndPointsButNotTheCompletion()
+		{
+			using (ScriptedGarmin gps = new ScriptedGarmin("A010", "A301", "D310", "D301"))
+			using (GPSToolKit kit = new GPSToolKit())
+			{
+				kit.Open(gps.Port, 9600, Protocol.Garmin);
+				Track track = new Track("T");
+				track.TrackPoints.Add(new TrackPoint(47.1, 8.1, true));
+				track.TrackPoints.Add(new TrackPoint(47.2, 8.2, false));
+				kit.AddTrack(track);
+
+				lock (gps.Received)
+				{
+					// Records (27), Trk_Hdr (99), two Trk_Data (34), Xfer_Cmplt (12).
+					List<KeyValuePair<byte, byte[]>> upload = gps.Received.SkipWhile(p => p.Key != 27).ToList();
+					Assert.Equal(new byte[] { 27, 99, 34, 34, 12 }, upload.Select(p => p.Key));
+					Assert.Equal(3, BitConverter.ToUInt16(upload[0].Value, 0));
+				}
+			}
+		}
+
+		[Fact]
+		public void TrackUploadToAD302OnlyReceiverIsRefused()
+		{
+			using (ScriptedGarmin gps = new ScriptedGarmin("A010", "A301", "D310", "D302"))
+			using (GPSToolKit kit = new GPSToolKit())
+			{
+				kit.Open(gps.Port, 9600, Protocol.Garmin);
+				Track track = new Track("T");
+				track.TrackPoints.Add(new TrackPoint(47.1, 8.1, true));
+
+				Assert.Throws<ProtocolNotSupportedException>(() => kit.AddTrack(track));
+			}
+		}
+
+		[Theory]
+		[InlineData("D311", new byte[] { 7, 0 }, "7")]
+		[InlineData("D312", new byte[] { 1, 255, (byte)'L', (byte)'A', (byte)'K', (byte)'E', 0 }, "LAKE")]
+		public void D311AndD312TrackHeadersNameTheirTracks(string format, byte[] header, string name)
+		{
+			using (ScriptedGarmin gps = new ScriptedGarmin("A010", "A301", format, "D301"))
+			using (GPSToolKit kit = new GPSToolKit())
+			{
+				gps.TrackDownload.Add(new KeyValuePair<byte, byte[]>(99, header));
+				gps.TrackDownload.Add(new KeyValuePair<byte, byte[]>(34, new D301_TrackPoint(new TrackPoint(47.1, 8.1, true)).RawData));
+				kit.Open(gps.Port, 9600, Protocol.Garmin);
+
+				System.Collections.IList tracks = kit.GetAllTracks();
+				Assert.Single(tracks);
+				Assert.Equal(name, ((Track)tracks[0]).Name);
+				Assert.Single(((Track)tracks[0]).TrackPoints);
+			}
+		}
+
+		[Fact]
+		public void HeaderlessTracksOfTwoDownloadsStayApart()
+		{
+			using (ScriptedGarmin gps = new ScriptedGarmin("A010", "A300", "D300"))
+			using (GPSToolKit kit = new GPSToolKit())
+			{
+				gps.TrackDownload.Add(new KeyValuePair<byte, byte[]>(34, new D300_TrackPoint(new TrackPoint(47.1, 8.1, true)).RawData));
+				gps.TrackDownload.Add(new KeyValuePair<byte, byte[]>(34, new D300_TrackPoint(new TrackPoint(47.2, 8.2, false)).RawData));
+				kit.Open(gps.Port, 9600, Protocol.Garmin);
+
+				kit.GetAllTracks();
+				System.Collections.IList tracks = kit.GetAllTracks();
+				Assert.Single(tracks);
+				Assert.Equal(2, ((Track)tracks[0]).TrackPoints.Count);
 			}
 		}
 

@@ -206,17 +206,20 @@ namespace PelnoTia.GPSToolKit
 
 					GarminTrackHeader TrackHeader = null;
 
-					// Only the D310 layout is parsed; for D311 or D312 TrackHeader stays null and
-					// the Name access below throws.
 					if (m_SupportedAppProtocols.Contains(DataTypes.D310_TrkHdrType))
 					{
 						TrackHeader = new D310_TrackHeader((TrackHeaderPacket)e.Packet);
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D311_TrkHdrType))
 					{
+						// D311 holds only the track's index (uint16), which names the track.
+						TrackHeader = new GarminTrackHeader();
+						TrackHeader.Name = BitConverter.ToUInt16(e.Packet.RawData, 0).ToString();
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D312_TrkHdrType))
 					{
+						// D312 lays out the display flag, colour and ident as D310 does.
+						TrackHeader = new D310_TrackHeader((TrackHeaderPacket)e.Packet);
 					}
 
 					// Each header starts a named track that takes the points that follow.
@@ -657,9 +660,9 @@ namespace PelnoTia.GPSToolKit
 			{
 				int NumRecords;
 
-				// One record per track point plus the completion packet, e.g. 10 points give 11,
-				// or 12 with a track header.
-				NumRecords = track.TrackPoints.Count + 1;
+				// One record per track point, e.g. 10 points give 10, or 11 with a track header;
+				// the completion packet is not counted.
+				NumRecords = track.TrackPoints.Count;
 
 				if (m_SupportedAppProtocols.Contains(PelnoTia.GPSToolKit.Garmin.Protocols.ApplicationProtocols.A301_TrackLogTransferProtocol) ||
 					m_SupportedAppProtocols.Contains(PelnoTia.GPSToolKit.Garmin.Protocols.ApplicationProtocols.A302_TrackLogTransferProtocol))
@@ -725,6 +728,8 @@ namespace PelnoTia.GPSToolKit
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D302_TrkPointType))
 					{
+						// D302 is not supported, as in downloads.
+						throw new ProtocolNotSupportedException(m_SupportedAppProtocols);
 					}
 					else
 					{
@@ -836,13 +841,14 @@ namespace PelnoTia.GPSToolKit
 			}
 
 			/// <summary>
-			/// Closes the port only once; later calls just keep the flag set. The watchdog timer is
-			/// not stopped here.
+			/// Stops the watchdog and closes the port only once; later calls just keep the flag set.
 			/// </summary>
 			protected override void Dispose(bool disposing)
 			{
 				if (!this.m_disposed)
 				{
+					if (ConnectionTimer != null)
+						ConnectionTimer.Dispose();
 					m_Link.m_GarminSerial.SerialPort.Close();
 				}
 				this.m_disposed = true;

@@ -32,6 +32,8 @@ namespace PelnoTia.GPSToolKit.Garmin.Packets
 		/// completed.</param>
 		public TransferCompletePacket( CommandIDTable.Commands command )
 		{
+			m_CommandID = command;
+
 			// The raw data is the two-byte ID of the command, the same layout the other
 			// constructor reads back.
 			RawData = BitConverter.GetBytes( 
