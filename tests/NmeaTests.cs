@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -292,6 +293,26 @@ namespace PelnoTia.GPSToolKit.Tests
 		{
 			GPGGASentence gga = new GPGGASentence(Sentence("GPGGA,123519,4807.038,N,01131.000,E," + quality + ",08,0.9,545.4,M,46.9,M,,"));
 			Assert.Equal(good, gga.FixGood);
+		}
+
+		[Fact]
+		public void DottedNumbersReadTheSameUnderACommaCulture()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				GPGGASentence gga = new GPGGASentence(Sentence("GPGGA,123519,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,"));
+				Position position = gga.NmeaPosition.ToPosition();
+				Assert.Equal(48.1173, position.Latitude.ValueInDegrees, 6);
+				Assert.Equal(545.4, position.Altitude.ValueInMeters, 6);
+				Assert.Equal(0.9, gga.HDOP, 6);
+				Assert.Equal(46.9, gga.GeoidHeightAboveWGS84, 6);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]

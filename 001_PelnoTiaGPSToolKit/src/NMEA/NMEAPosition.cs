@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using PelnoTia.GPSToolKit;
 using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
@@ -68,7 +69,7 @@ namespace PelnoTia.GPSToolKit.NMEA
 						throw new InvalidNMEASentenceException();
 					}
 
-				this.Altitude = new Altitude( System.Convert.ToDouble(strAltitude) );
+				this.Altitude = new Altitude( System.Convert.ToDouble(strAltitude, CultureInfo.InvariantCulture) );
 				}
 				catch
 				{
@@ -105,7 +106,7 @@ namespace PelnoTia.GPSToolKit.NMEA
 					string DegreesPart = strLat.Substring( 0 , dotPos - 2 ) ;
 					string MinutesPart = strLat.Substring(dotPos-2);
 
-					double latitude = Convert.ToDouble(DegreesPart) + ( Convert.ToDouble(MinutesPart) / 60 ) ;
+					double latitude = Convert.ToDouble(DegreesPart, CultureInfo.InvariantCulture) + ( Convert.ToDouble(MinutesPart, CultureInfo.InvariantCulture) / 60 ) ;
 					
 					//reject negative values, the sign comes from the hemisphere
 					if (  latitude < 0 ) 
@@ -131,7 +132,7 @@ namespace PelnoTia.GPSToolKit.NMEA
 					DegreesPart = strLon.Substring( 0 , dotPos - 2 );
 					MinutesPart = strLon.Substring(dotPos-2 );
 
-					double longitude = Convert.ToDouble(DegreesPart) + ( Convert.ToDouble(MinutesPart) / 60 ) ;
+					double longitude = Convert.ToDouble(DegreesPart, CultureInfo.InvariantCulture) + ( Convert.ToDouble(MinutesPart, CultureInfo.InvariantCulture) / 60 ) ;
 
 					//reject negative values, the sign comes from the hemisphere
                     if ( longitude < 0 )

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
 namespace PelnoTia.GPSToolKit.NMEA.Sentences
@@ -29,14 +30,14 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			try
 			{
 				if(sentences[1] != String.Empty)
-					TrueBearing = new Angle(Convert.ToDouble(sentences[1]));
+					TrueBearing = new Angle(Convert.ToDouble(sentences[1], CultureInfo.InvariantCulture));
 			}
 			catch{}
 
 			try
 			{
 				if(sentences[3] != String.Empty)
-					MagBearing = new Angle(Convert.ToDouble(sentences[3]));
+					MagBearing = new Angle(Convert.ToDouble(sentences[3], CultureInfo.InvariantCulture));
 			}
 			catch{}
 

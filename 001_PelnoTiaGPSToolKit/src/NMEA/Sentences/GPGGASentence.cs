@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
 namespace PelnoTia.GPSToolKit.NMEA.Sentences
@@ -104,7 +105,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 	
 				if(hdop != String.Empty)
 				{
-					HDOP = Convert.ToDouble(hdop); //HDOP
+					HDOP = Convert.ToDouble(hdop, CultureInfo.InvariantCulture); //HDOP
 					HDOP_Valid = true;
 				}
 			}
@@ -121,7 +122,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 					if(units != "M" && units != "m")
 						throw new InvalidNMEASentenceException();
 				
-					GeoidHeightAboveWGS84 = Convert.ToDouble(height); //Geoid height above WGS84 ellipsoid
+					GeoidHeightAboveWGS84 = Convert.ToDouble(height, CultureInfo.InvariantCulture); //Geoid height above WGS84 ellipsoid
 					GeoidHeightAboveWGS84Valid = true;
 				}
 			}

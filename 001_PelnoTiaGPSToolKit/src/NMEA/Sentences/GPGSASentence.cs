@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
@@ -61,7 +62,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 				string pdop = sentences[15];
 				if(pdop != String.Empty)
 				{
-					PDOP = Convert.ToDouble(pdop);
+					PDOP = Convert.ToDouble(pdop, CultureInfo.InvariantCulture);
 					PDOP_Valid = true;
 				}
 			}
@@ -72,7 +73,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 				string hdop = sentences[16];
 				if(hdop != String.Empty)
 				{
-					HDOP = Convert.ToDouble(hdop);
+					HDOP = Convert.ToDouble(hdop, CultureInfo.InvariantCulture);
 					HDOP_Valid = true;
 				}
 			}
@@ -84,7 +85,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 				
 				if(vdop != String.Empty)
 				{
-					VDOP = Convert.ToDouble(vdop);
+					VDOP = Convert.ToDouble(vdop, CultureInfo.InvariantCulture);
 					VDOP_Valid = true;
 				}
 			}

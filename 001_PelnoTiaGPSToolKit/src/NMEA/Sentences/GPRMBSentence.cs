@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
 namespace PelnoTia.GPSToolKit.NMEA.Sentences
@@ -41,7 +42,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			try
 			{
 				if(sentences[2] != String.Empty)
-					CrossTrackError = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(sentences[2])));
+					CrossTrackError = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(sentences[2], CultureInfo.InvariantCulture)));
 			}
 			catch{}
 
@@ -66,21 +67,21 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			try
 			{
 				if(sentences[10] != String.Empty)
-					DistanceToDestWpt = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(sentences[10])));
+					DistanceToDestWpt = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(sentences[10], CultureInfo.InvariantCulture)));
 			}
 			catch{}
 
 			try
 			{
 				if(sentences[11] != String.Empty)
-					TrueBearingToDestWpt = new Angle(Convert.ToDouble(sentences[11]));
+					TrueBearingToDestWpt = new Angle(Convert.ToDouble(sentences[11], CultureInfo.InvariantCulture));
 			}
 			catch{}
 
 			try
 			{
 				if(sentences[12] != String.Empty)
-					VelocityTowardDestWpt = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(sentences[12])));
+					VelocityTowardDestWpt = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(sentences[12], CultureInfo.InvariantCulture)));
 			}
 			catch{}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using PelnoTia.GPSToolKit.NMEA.Exceptions;
 
 namespace PelnoTia.GPSToolKit.NMEA.Sentences
@@ -56,14 +57,14 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			try
 			{
 				if(sentences[7] != String.Empty)
-					Speed = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(sentences[7])));
+					Speed = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(sentences[7], CultureInfo.InvariantCulture)));
 			}
 			catch{}
 
 			try
 			{
 				if(sentences[8] != String.Empty)
-					TrueCourse = new Angle(Convert.ToDouble(sentences[8]));
+					TrueCourse = new Angle(Convert.ToDouble(sentences[8], CultureInfo.InvariantCulture));
 			}
 			catch{}
 
@@ -71,7 +72,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			{
 				if(sentences[10] != String.Empty)
 				{
-					double variation = Convert.ToDouble(sentences[10]);
+					double variation = Convert.ToDouble(sentences[10], CultureInfo.InvariantCulture);
 
 					// West is negative.
 					if(sentences[11] == "W" || sentences[11] == "w")
