@@ -18,8 +18,8 @@ namespace PelnoTia.GPSToolKit
 
 		public Latitude( double LatInDecimalDegrees )
 		{
-			// The bounds are exclusive, so exactly 90 or -90 is rejected as well.
-			if( LatInDecimalDegrees >= 90 || LatInDecimalDegrees <= -90 )
+			// The bounds are inclusive, so either pole is a latitude.
+			if( LatInDecimalDegrees > 90 || LatInDecimalDegrees < -90 )
 				throw new ArgumentException( 
 					"Latitude must be between -90 and 90 degrees." );
 			else

@@ -17,6 +17,6 @@ namespace PelnoTia.GPSToolKit.Exceptions
             base("This exception was caught by GPS ToolKit but is likely NOT a GPS ToolKit error.  " +
             "Try adding a try/catch block to the event handling function to determine the actual " +
             "error.  The following exception was generated in the event handler of the calling " +
-            "application:\n\n" + Message) { } 
+            "application:\n\n" + Message, InnerException) { } 
     }
 }
