@@ -202,10 +202,10 @@ namespace PelnoTia.GPSToolKit
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
-						GPSToolKit.GPSConnectedHandler ep1= (GPSToolKit.GPSConnectedHandler)del;
+						GPSToolKit.GPSConnectedHandler handler= (GPSToolKit.GPSConnectedHandler)del;
 
 						// save the target, null for static methods
-						object o = ep1.Target;
+						object o = handler.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
@@ -214,11 +214,11 @@ namespace PelnoTia.GPSToolKit
 							Control c = (Control)o;
 							// BeginInvoke throws when the control has no window handle yet or has
 							// been disposed, and that exception is wrapped below.
-							c.BeginInvoke( ep1, args );
+							c.BeginInvoke( handler, args );
 						}
 						else
 						{
-							ep1( this, EventArgs.Empty );
+							handler( this, EventArgs.Empty );
 						}
 					}
 				}
@@ -242,21 +242,21 @@ namespace PelnoTia.GPSToolKit
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
-						GPSToolKit.GPSDisconnectedHandler ep1= (GPSToolKit.GPSDisconnectedHandler)del;
+						GPSToolKit.GPSDisconnectedHandler handler= (GPSToolKit.GPSDisconnectedHandler)del;
 
 						// save the target, null for static methods
-						object o = ep1.Target;
+						object o = handler.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
 						{
 							object[] args = new object[] { this, EventArgs.Empty };
 							Control c = (Control)o;
-							c.BeginInvoke( ep1, args );
+							c.BeginInvoke( handler, args );
 						}
 						else
 						{
-							ep1( this, EventArgs.Empty );
+							handler( this, EventArgs.Empty );
 						}
 					}
 				}
@@ -281,21 +281,21 @@ namespace PelnoTia.GPSToolKit
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
-						GPSToolKit.PositionUpdateHandler ep1= (GPSToolKit.PositionUpdateHandler)del;
+						GPSToolKit.PositionUpdateHandler handler= (GPSToolKit.PositionUpdateHandler)del;
 
 						// save the target, null for static methods
-						object o = ep1.Target;
+						object o = handler.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
 						{
 							object[] args = new object[] { this, e };
 							Control c = (Control)o;
-							c.BeginInvoke( ep1, args );
+							c.BeginInvoke( handler, args );
 						}
 						else
 						{
-							ep1( this, e );
+							handler( this, e );
 						}
 					}
 				}
@@ -320,21 +320,21 @@ namespace PelnoTia.GPSToolKit
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
-						GPSToolKit.SatelliteUpdateHandler ep1= (GPSToolKit.SatelliteUpdateHandler)del;
+						GPSToolKit.SatelliteUpdateHandler handler= (GPSToolKit.SatelliteUpdateHandler)del;
 
 						// save the target, null for static methods
-						object o = ep1.Target;
+						object o = handler.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
 						{
 							object[] args = new object[] { this, e };
 							Control c = (Control)o;
-							c.BeginInvoke( ep1, args );
+							c.BeginInvoke( handler, args );
 						}
 						else
 						{
-							ep1( this, e );
+							handler( this, e );
 						}
 					}
 				}
@@ -359,21 +359,21 @@ namespace PelnoTia.GPSToolKit
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
-						GPSToolKit.NavigationUpdateHandler ep1= (GPSToolKit.NavigationUpdateHandler)del;
+						GPSToolKit.NavigationUpdateHandler handler= (GPSToolKit.NavigationUpdateHandler)del;
 
 						// save the target, null for static methods
-						object o = ep1.Target;
+						object o = handler.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
 						{
 							object[] args = new object[] { this, e };
 							Control c = (Control)o;
-							c.BeginInvoke( ep1, args );
+							c.BeginInvoke( handler, args );
 						}
 						else
 						{
-							ep1( this, e );
+							handler( this, e );
 						}
 					}
 				}
@@ -398,21 +398,21 @@ namespace PelnoTia.GPSToolKit
 					foreach ( Delegate del in handlers )
 					{
 						// the delegate is a specific handler without any target object
-						GPSToolKit.RawDataReceivedHandler ep1= (GPSToolKit.RawDataReceivedHandler)del;
+						GPSToolKit.RawDataReceivedHandler handler= (GPSToolKit.RawDataReceivedHandler)del;
 
 						// save the target, null for static methods
-						object o = ep1.Target;
+						object o = handler.Target;
 						
 						// invoke the event's delegate
 						if ( o != null && o.GetType().IsSubclassOf( typeof( Control ) ) )
 						{
 							object[] args = new object[] { this, e };
 							Control c = (Control)o;
-							c.BeginInvoke( ep1, args );
+							c.BeginInvoke( handler, args );
 						}
 						else
 						{
-							ep1( this, e );
+							handler( this, e );
 						}
 					}
 				}

@@ -307,7 +307,7 @@ namespace PelnoTia.GPSToolKit
 		/// Creates a serial pipe to a GPS reciever and allows .NET GPS
 		/// applications to read and write to the GPS.
 		/// </summary>
-		/// <param name="portName">The COM porso number in "COMXX" format.</param>
+		/// <param name="portName">The COM port number in "COMXX" format.</param>
 		/// <param name="newBaudRate">The baud rate to open the port with.</param>
 		/// <param name="newProtocol">The protocol to use.</param>
 		public void Open(string portName, int newBaudRate, Protocol newProtocol)

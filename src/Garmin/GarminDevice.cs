@@ -229,17 +229,17 @@ namespace PelnoTia.GPSToolKit
 				}
 				else if (e.Packet.GetType() == typeof(TrackPointDataPacket))
 				{
-					GarminTrackPoint TrackPoint = null;
+					GarminTrackPoint GarminTrkPoint = null;
 
 					// Formats are tried in order, so a device listing both D300 and D301 is
 					// decoded as D300.
 					if (m_SupportedAppProtocols.Contains(DataTypes.D300_TrkPointType))
 					{
-						TrackPoint = new D300_TrackPoint((TrackPointDataPacket)e.Packet);
+						GarminTrkPoint = new D300_TrackPoint((TrackPointDataPacket)e.Packet);
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D301_TrkPointType))
 					{
-						TrackPoint = new D301_TrackPoint((TrackPointDataPacket)e.Packet);
+						GarminTrkPoint = new D301_TrackPoint((TrackPointDataPacket)e.Packet);
 					}
 					else
 					{
@@ -251,7 +251,7 @@ namespace PelnoTia.GPSToolKit
 
 					TrackPoint ParsedTrackPoint;
 
-					ParsedTrackPoint = TrackPoint.ToTrackPoint();
+					ParsedTrackPoint = GarminTrkPoint.ToTrackPoint();
 
 					// A receiver that sends no headers gets its points as one unnamed track.
 					if (m_Tracks.Count == 0)
@@ -291,15 +291,15 @@ namespace PelnoTia.GPSToolKit
 				}
 				else if (e.Packet.GetType() == typeof(RouteWaypointDataPacket))
 				{
-					GarminWaypoint Waypoint = null;
+					GarminWaypoint GarminWpt = null;
 
 					if (m_SupportedAppProtocols.Contains(DataTypes.D108_WptType))
 					{
-						Waypoint = new D108_Waypoint((RouteWaypointDataPacket)e.Packet);
+						GarminWpt = new D108_Waypoint((RouteWaypointDataPacket)e.Packet);
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D155_WptType))
 					{
-						Waypoint = new D155_Waypoint((RouteWaypointDataPacket)e.Packet);
+						GarminWpt = new D155_Waypoint((RouteWaypointDataPacket)e.Packet);
 					}
 					else
 					{
@@ -309,7 +309,7 @@ namespace PelnoTia.GPSToolKit
 						throw new ProtocolNotSupportedException(m_SupportedAppProtocols);
 					}
 					
-					m_Route.Waypoints.Add(Waypoint.ToWaypoint());
+					m_Route.Waypoints.Add(GarminWpt.ToWaypoint());
 
 
 					SetEvent(m_UpdateEvents.RouteWaypointPacketReceived);
@@ -317,15 +317,15 @@ namespace PelnoTia.GPSToolKit
 				}
 				else if (e.Packet.GetType() == typeof(WaypointDataPacket))
 				{
-					GarminWaypoint Waypoint = null;
+					GarminWaypoint GarminWpt = null;
 
 					if (m_SupportedAppProtocols.Contains(DataTypes.D108_WptType))
 					{
-						Waypoint = new D108_Waypoint((WaypointDataPacket)e.Packet);
+						GarminWpt = new D108_Waypoint((WaypointDataPacket)e.Packet);
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D155_WptType))
 					{
-						Waypoint = new D155_Waypoint((WaypointDataPacket)e.Packet);
+						GarminWpt = new D155_Waypoint((WaypointDataPacket)e.Packet);
 					}
 					else
 					{
@@ -341,7 +341,7 @@ namespace PelnoTia.GPSToolKit
 					{
 						m_Waypoints = new PelnoTia.GPSToolKit.Collections.WaypointCollection();
 					}
-					m_Waypoints.Add(Waypoint.ToWaypoint());
+					m_Waypoints.Add(GarminWpt.ToWaypoint());
 
 					SetEvent(m_UpdateEvents.WaypointPacketReceived);
 				}
@@ -435,7 +435,7 @@ namespace PelnoTia.GPSToolKit
 			{
 
 				RecordsPacket Records;
-				WaypointDataPacket Wpt;
+				WaypointDataPacket WptPacket;
 
 				// The count tells the device how many data packets follow; a count over 65535
 				// wraps in the UInt16 cast.
@@ -446,19 +446,19 @@ namespace PelnoTia.GPSToolKit
 					throw new ACKNotReceivedException();
 				}
 
-				GarminWaypoint D108Wpt = null;
+				GarminWaypoint GarminWpt = null;
 
 				// Every waypoint must be ACKed; a failure midway leaves the device with a partial
 				// transfer.
-				foreach (Waypoint Wpt2 in WptColl)
+				foreach (Waypoint Wpt in WptColl)
 				{
 					if (m_SupportedAppProtocols.Contains(DataTypes.D108_WptType))
 					{
-						D108Wpt = new D108_Waypoint(Wpt2);
+						GarminWpt = new D108_Waypoint(Wpt);
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D155_WptType))
 					{
-						D108Wpt = new D155_Waypoint(Wpt2);
+						GarminWpt = new D155_Waypoint(Wpt);
 					}
 					else
 					{
@@ -468,8 +468,8 @@ namespace PelnoTia.GPSToolKit
 						throw new ProtocolNotSupportedException(m_SupportedAppProtocols);
 					}
 
-					Wpt = new WaypointDataPacket(D108Wpt);
-					if (m_Link.SendPacket(Wpt, RequestTimeoutMsecs) == false)
+					WptPacket = new WaypointDataPacket(GarminWpt);
+					if (m_Link.SendPacket(WptPacket, RequestTimeoutMsecs) == false)
 					{
 						throw new ACKNotReceivedException();
 					}
@@ -556,7 +556,7 @@ namespace PelnoTia.GPSToolKit
 				}
 
 				RouteWaypointDataPacket  RteWpt = null;
-				GarminWaypoint D108Wpt = null;
+				GarminWaypoint GarminWpt = null;
 				int ptnum = 1;
 
 
@@ -565,11 +565,11 @@ namespace PelnoTia.GPSToolKit
 
 					if (m_SupportedAppProtocols.Contains(DataTypes.D108_WptType))
 					{
-						D108Wpt = new D108_Waypoint(Wpt);
+						GarminWpt = new D108_Waypoint(Wpt);
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D155_WptType))
 					{
-						D108Wpt = new D155_Waypoint(Wpt);
+						GarminWpt = new D155_Waypoint(Wpt);
 					}
 					else
 					{
@@ -580,7 +580,7 @@ namespace PelnoTia.GPSToolKit
 					}
 
 
-					RteWpt = new RouteWaypointDataPacket(D108Wpt);
+					RteWpt = new RouteWaypointDataPacket(GarminWpt);
 					if (m_Link.SendPacket(RteWpt, RequestTimeoutMsecs) == false)
 					{
 						throw new ACKNotReceivedException();
@@ -712,7 +712,7 @@ namespace PelnoTia.GPSToolKit
 					}
 				}
 				
-				GarminTrackPoint TrackPoint = null;
+				GarminTrackPoint GarminTrkPoint = null;
 				TrackPointDataPacket TrkPtPacket;
 			
 				foreach (TrackPoint ptTrkPoint in track.TrackPoints)
@@ -720,11 +720,11 @@ namespace PelnoTia.GPSToolKit
 					// The first listed format wins, matching how downloads are decoded.
 					if (m_SupportedAppProtocols.Contains(DataTypes.D300_TrkPointType))
 					{
-						TrackPoint = new D300_TrackPoint(ptTrkPoint);
+						GarminTrkPoint = new D300_TrackPoint(ptTrkPoint);
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D301_TrkPointType))
 					{
-						TrackPoint = new D301_TrackPoint(ptTrkPoint);
+						GarminTrkPoint = new D301_TrackPoint(ptTrkPoint);
 					}
 					else if (m_SupportedAppProtocols.Contains(DataTypes.D302_TrkPointType))
 					{
@@ -740,7 +740,7 @@ namespace PelnoTia.GPSToolKit
 					}
 
 
-					TrkPtPacket = new TrackPointDataPacket(TrackPoint);
+					TrkPtPacket = new TrackPointDataPacket(GarminTrkPoint);
 					if (m_Link.SendPacket(TrkPtPacket, RequestTimeoutMsecs) == false)
 					{
 						throw new ACKNotReceivedException();

@@ -93,8 +93,8 @@ namespace PelnoTia.GPSToolKit.Garmin.Tracks
 			TrackPoint tmpTrackPoint = new TrackPoint( m_Position.Latitude,m_Position.Longitude,m_NewTrackSegment );
 			// Device time counts seconds from this base moment. Example: 86400 gives the next day
 			// at midnight.
-			DateTime jan1989 = new DateTime( 1989,12,31,0,0,0 );
-			tmpTrackPoint.TrackDateTime = jan1989.AddSeconds( m_GarminTime );
+			DateTime DGarminEpoch = new DateTime( 1989,12,31,0,0,0 );
+			tmpTrackPoint.TrackDateTime = DGarminEpoch.AddSeconds( m_GarminTime );
 			// Altitude is assigned only when the value differs from the unknown marker.
 			if(Math.Abs(m_alt - UNKNOWN_VALUE) > FLOAT_COMPARISON_TOLERANCE )
 			{

@@ -25,31 +25,31 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			char[] delim = {','};
 			// Fields: 1 true bearing from origin to destination, 2 T, 3 magnetic bearing, 4 M,
 			// 5 destination id, 6 origin id.
-			string[] sentences = sentence.Split(delim);
+			string[] fields = sentence.Split(delim);
 
 			try
 			{
-				if(sentences[1] != String.Empty)
-					TrueBearing = new Angle(Convert.ToDouble(sentences[1], CultureInfo.InvariantCulture));
+				if(fields[1] != String.Empty)
+					TrueBearing = new Angle(Convert.ToDouble(fields[1], CultureInfo.InvariantCulture));
 			}
 			catch{}
 
 			try
 			{
-				if(sentences[3] != String.Empty)
-					MagBearing = new Angle(Convert.ToDouble(sentences[3], CultureInfo.InvariantCulture));
+				if(fields[3] != String.Empty)
+					MagBearing = new Angle(Convert.ToDouble(fields[3], CultureInfo.InvariantCulture));
 			}
 			catch{}
 
 			try
 			{
-				DestWptName = sentences[5];
+				DestWptName = fields[5];
 			}
 			catch{}
 
 			try
 			{
-				OriginWptName = sentences[6];
+				OriginWptName = fields[6];
 			}
 			catch{}
 		}

@@ -30,11 +30,11 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 				throw new InvalidNMEASentenceException();
 
 			char[] delim = {','};
-			string[] sentences = sentence.Split(delim);
+			string[] fields = sentence.Split(delim);
 			
 			try
 			{
-				string time = sentences[1];
+				string time = fields[1];
 				int hr=0, min=0, sec=0;
 
 				// Time is hhmmss; a shorter field leaves the time at midnight.
@@ -52,20 +52,20 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			try
 			{
-				NmeaPosition = new NMEAPosition(sentences[2], sentences[3], sentences[4], sentences[5], sentences[9], sentences[10]);
+				NmeaPosition = new NMEAPosition(fields[2], fields[3], fields[4], fields[5], fields[9], fields[10]);
 			}
 			catch{}
 
 			try
 			{
 				// Field 6 is the fix quality; 0 means no fix.
-				FixGood = Convert.ToInt16(sentences[6]) != 0;
+				FixGood = Convert.ToInt16(fields[6]) != 0;
 			}
 			catch{}
 
 			try
 			{
-				string FixType = sentences[6];
+				string FixType = fields[6];
 
 				if(FixType != String.Empty)
 				{
@@ -92,7 +92,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 	
 			try
 			{
-				string NumSV = sentences[7];
+				string NumSV = fields[7];
 
 				if(NumSV != String.Empty)
 					NumSatellites = Convert.ToInt16(NumSV); //number of SVs in use
@@ -101,7 +101,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			try
 			{
-				string hdop = sentences[8];
+				string hdop = fields[8];
 	
 				if(hdop != String.Empty)
 				{
@@ -113,8 +113,8 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			try
 			{
-				string height = sentences[11];
-				string units = sentences[12];
+				string height = fields[11];
+				string units = fields[12];
 				if(height != String.Empty)
 				{
 					// The throw is caught by the surrounding catch, so any other unit just leaves
@@ -130,7 +130,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 	
 			try
 			{
-				string TimeSinceDGPSUpdate = sentences[13];
+				string TimeSinceDGPSUpdate = fields[13];
 
 				if(TimeSinceDGPSUpdate != String.Empty)
 				{
@@ -143,7 +143,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 	
 			try
 				{
-				string DGPSRefSta = sentences[14];
+				string DGPSRefSta = fields[14];
 
 				if(DGPSRefSta != String.Empty)
 				{

@@ -17,17 +17,17 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			char[] delim = {','};
 			// Fields: 1-4 position, 5 time, 6 status.
-			string[] sentences = sentence.Split(delim);
+			string[] fields = sentence.Split(delim);
 
 			try
 			{
-				NmeaPosition = new NMEAPosition(sentences[1], sentences[2], sentences[3], sentences[4]);
+				NmeaPosition = new NMEAPosition(fields[1], fields[2], fields[3], fields[4]);
 			}
 			catch{}
 
 			try
 			{
-				string time = sentences[5];
+				string time = fields[5];
 
 				// Only the time of day is known here, so the date is the minimum date.
 				FixDateTime = new System.DateTime(1, 1, 1, Convert.ToInt32(time.Substring(0, 2)),

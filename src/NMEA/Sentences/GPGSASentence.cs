@@ -31,11 +31,11 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 				throw new InvalidNMEASentenceException();
 
 			char[] delim = {','};
-			string[] sentences = sentence.Split(delim);
+			string[] fields = sentence.Split(delim);
 			
 			try
 			{
-				string fix2D_3D = sentences[2];
+				string fix2D_3D = fields[2];
 				
 				// Mode 1 means no fix; anything other than 2 or 3 is also treated as unusable.
 				switch(Convert.ToInt16(fix2D_3D))
@@ -59,7 +59,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			try
 			{
 				// Fields 15 to 17 are PDOP, HDOP and VDOP, following the twelve PRN slots.
-				string pdop = sentences[15];
+				string pdop = fields[15];
 				if(pdop != String.Empty)
 				{
 					PDOP = Convert.ToDouble(pdop, CultureInfo.InvariantCulture);
@@ -70,7 +70,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			try
 			{
-				string hdop = sentences[16];
+				string hdop = fields[16];
 				if(hdop != String.Empty)
 				{
 					HDOP = Convert.ToDouble(hdop, CultureInfo.InvariantCulture);
@@ -81,7 +81,7 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			try
 			{
-				string vdop = sentences[17];
+				string vdop = fields[17];
 				
 				if(vdop != String.Empty)
 				{
@@ -96,8 +96,8 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 				// Fields 3 to 14 are the twelve satellite slots; empty slots are skipped, and the
 				// first parse failure drops the remaining slots.
 				for(int i = 3; i < 15; ++i)
-					if(sentences[i] != String.Empty)
-						SatPRNArray.Add(Convert.ToInt16(sentences[i]));
+					if(fields[i] != String.Empty)
+						SatPRNArray.Add(Convert.ToInt16(fields[i]));
 			}
 			catch{}
 		}

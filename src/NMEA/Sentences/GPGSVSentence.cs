@@ -18,46 +18,46 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			char[] delim = {','};
 			// Field 1 is the total sentences, field 2 this sentence's number, field 3 the
 			// satellites in view; each satellite then takes four fields.
-			string[] sentences = sentence.Split(delim);
+			string[] fields = sentence.Split(delim);
 
 			// The bound skips the final field. Each satellite starts from not-valid values, so a
 			// field that is empty or fails to parse stays not valid.
-			for(int index = 4; index < sentences.Length-1; index += 4)
+			for(int index = 4; index < fields.Length-1; index += 4)
 			{
 				short PRN = GPSToolKit.DATA_NOT_VALID;
-				Angle Azimuth = new Angle();
 				Angle Elevation = new Angle();
+				Angle Azimuth = new Angle();
 				short SNRatio = GPSToolKit.DATA_NOT_VALID;
 
 				try //PRN
 				{
-					PRN = Convert.ToInt16(sentences[index]);
+					PRN = Convert.ToInt16(fields[index]);
 				}
 				catch{}
 
-				try //Azimuth
+				try //Elevation
 				{
-					Azimuth = new Angle(Convert.ToInt16(sentences[index+1]));
+					Elevation = new Angle(Convert.ToInt16(fields[index+1]));
 				}
 				catch{}
 				
-				try //Elevation
+				try //Azimuth
 				{
-					Elevation = new Angle(Convert.ToInt16(sentences[index+2]));
+					Azimuth = new Angle(Convert.ToInt16(fields[index+2]));
 				}
 				catch{}
 
 				try
 				{
-					SNRatio = Convert.ToInt16(sentences[index+3]);
+					SNRatio = Convert.ToInt16(fields[index+3]);
 				}
 				catch{}
 
-				SatelliteArray.Add(new Satellite(PRN, Azimuth, Elevation, SNRatio));
+				SatelliteArray.Add(new Satellite(PRN, Elevation, Azimuth, SNRatio));
 			}
 
 			// Equal count and number marks the last sentence of the set.
-			if(Convert.ToInt16(sentences[1]) == Convert.ToInt16(sentences[2]))
+			if(Convert.ToInt16(fields[1]) == Convert.ToInt16(fields[2]))
 				LastSentenceInSet = true;
 		}
 	}

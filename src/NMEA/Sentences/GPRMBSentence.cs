@@ -31,63 +31,63 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			// Fields: 1 status, 2 cross-track error in nm, 3 steer L/R (not kept), 4 origin id,
 			// 5 destination id, 6-9 destination position, 10 range in nm, 11 true bearing to the
 			// destination, 12 closing velocity in knots, 13 arrival.
-			string[] sentences = sentence.Split(delim);
+			string[] fields = sentence.Split(delim);
 
 			try
 			{
-				IsValid = (sentences[1] == "A" || sentences[1] == "a");
+				IsValid = (fields[1] == "A" || fields[1] == "a");
 			}
 			catch{}
 
 			try
 			{
-				if(sentences[2] != String.Empty)
-					CrossTrackError = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(sentences[2], CultureInfo.InvariantCulture)));
+				if(fields[2] != String.Empty)
+					CrossTrackError = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(fields[2], CultureInfo.InvariantCulture)));
 			}
 			catch{}
 
 			try
 			{
-				OriginWptName = sentences[4];
+				OriginWptName = fields[4];
 			}
 			catch{}
 
 			try
 			{
-				DestWptName = sentences[5];
+				DestWptName = fields[5];
 			}
 			catch{}
 
 			try
 			{
-				DestWptNmeaPosition = new NMEAPosition(sentences[6], sentences[7], sentences[8], sentences[9]);
+				DestWptNmeaPosition = new NMEAPosition(fields[6], fields[7], fields[8], fields[9]);
 			}
 			catch{}
 
 			try
 			{
-				if(sentences[10] != String.Empty)
-					DistanceToDestWpt = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(sentences[10], CultureInfo.InvariantCulture)));
+				if(fields[10] != String.Empty)
+					DistanceToDestWpt = new Distance(LinearMeasurement.NauticalMilesToMeters(Convert.ToDouble(fields[10], CultureInfo.InvariantCulture)));
 			}
 			catch{}
 
 			try
 			{
-				if(sentences[11] != String.Empty)
-					TrueBearingToDestWpt = new Angle(Convert.ToDouble(sentences[11], CultureInfo.InvariantCulture));
+				if(fields[11] != String.Empty)
+					TrueBearingToDestWpt = new Angle(Convert.ToDouble(fields[11], CultureInfo.InvariantCulture));
 			}
 			catch{}
 
 			try
 			{
-				if(sentences[12] != String.Empty)
-					VelocityTowardDestWpt = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(sentences[12], CultureInfo.InvariantCulture)));
+				if(fields[12] != String.Empty)
+					VelocityTowardDestWpt = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(fields[12], CultureInfo.InvariantCulture)));
 			}
 			catch{}
 
 			try
 			{
-				ArrivedAtDest = (sentences[13] == "A" || sentences[13] == "a");
+				ArrivedAtDest = (fields[13] == "A" || fields[13] == "a");
 			}
 			catch{}
 		}

@@ -27,12 +27,12 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			char[] delim = {','};
 			// Fields: 1 time, 2 status, 3-6 position, 7 speed in knots, 8 true course, 9 date
 			// ddmmyy, 10 magnetic variation, 11 its E/W.
-			string[] sentences = sentence.Split(delim);
+			string[] fields = sentence.Split(delim);
 
 			try
 			{
-				string time = sentences[1];
-				string date = sentences[9];
+				string time = fields[1];
+				string date = fields[9];
 
 				// The two-digit year is taken as 20yy.
 				FixDateTime = new System.DateTime(2000 + Convert.ToInt32(date.Substring(4, 2)),
@@ -44,38 +44,38 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			try
 			{
-				FixGood = (sentences[2] == "A" || sentences[2] == "a");
+				FixGood = (fields[2] == "A" || fields[2] == "a");
 			}
 			catch{}
 
 			try
 			{
-				NmeaPosition = new NMEAPosition(sentences[3], sentences[4], sentences[5], sentences[6]);
+				NmeaPosition = new NMEAPosition(fields[3], fields[4], fields[5], fields[6]);
 			}
 			catch{}
 
 			try
 			{
-				if(sentences[7] != String.Empty)
-					Speed = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(sentences[7], CultureInfo.InvariantCulture)));
+				if(fields[7] != String.Empty)
+					Speed = new Speed(SpeedMeasurement.KnotsToKPH(Convert.ToDouble(fields[7], CultureInfo.InvariantCulture)));
 			}
 			catch{}
 
 			try
 			{
-				if(sentences[8] != String.Empty)
-					TrueCourse = new Angle(Convert.ToDouble(sentences[8], CultureInfo.InvariantCulture));
+				if(fields[8] != String.Empty)
+					TrueCourse = new Angle(Convert.ToDouble(fields[8], CultureInfo.InvariantCulture));
 			}
 			catch{}
 
 			try
 			{
-				if(sentences[10] != String.Empty)
+				if(fields[10] != String.Empty)
 				{
-					double variation = Convert.ToDouble(sentences[10], CultureInfo.InvariantCulture);
+					double variation = Convert.ToDouble(fields[10], CultureInfo.InvariantCulture);
 
 					// West is negative.
-					if(sentences[11] == "W" || sentences[11] == "w")
+					if(fields[11] == "W" || fields[11] == "w")
 						variation = -variation;
 
 					MagVariation = new Angle(variation);

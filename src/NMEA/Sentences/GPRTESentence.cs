@@ -21,16 +21,16 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 			char[] delim = {','};
 			// Fields are counted from the sentence tag: 1 is total sentences, 2 is this sentence's
 			// number, 3 is the route mode, 4 the name.
-			string[] sentences = sentence.Split(delim);
+			string[] fields = sentence.Split(delim);
 
 			// An equal count and number marks the final sentence of a set, so a caller may join
 			// the waypoint lists of several sentences.
-			if(Convert.ToInt16(sentences[1]) == Convert.ToInt16(sentences[2]))
+			if(Convert.ToInt16(fields[1]) == Convert.ToInt16(fields[2]))
 				LastWptInSet = true;
 
 			try
 			{
-				string c_or_w = sentences[3];
+				string c_or_w = fields[3];
 				
 				// An empty or unknown mode leaves RouteContainsAllWpts false.
 				if(c_or_w != String.Empty)
@@ -45,15 +45,15 @@ namespace PelnoTia.GPSToolKit.NMEA.Sentences
 
 			try
 			{
-				RouteName = sentences[4];
+				RouteName = fields[4];
 			}
 			catch{}
 
 			try
 			{
 				// Every field from 5 on is a waypoint name, empty fields included.
-				for(int i = 5; i < sentences.Length; ++i)
-					WptNames.Add(sentences[i]);
+				for(int i = 5; i < fields.Length; ++i)
+					WptNames.Add(fields[i]);
 			}
 			catch{}
 		}
