@@ -35,27 +35,27 @@ namespace PelnoTia.GPSToolKit
 		/// EstimatedPositionError includes the Earth ellipsoid's horizontal and
 		/// altitude non-uniformity.
 		/// </summary>
-		public double EstimatedPositionError = -1.0;
+		public double EstimatedPositionError = GPSToolKit.DATA_NOT_VALID;
 		/// <summary>
 		/// See description for EstimatedPositionError.
 		/// </summary>
-		public double EstimatedHorizontalError = -1.0;
+		public double EstimatedHorizontalError = GPSToolKit.DATA_NOT_VALID;
 		/// <summary>
 		/// See description for EstimatedPositionError.
 		/// </summary>
-		public double EstimatedVerticalError = -1.0;
+		public double EstimatedVerticalError = GPSToolKit.DATA_NOT_VALID;
 		/// <summary>
 		/// HDOP with respect to EstimatedHorizontalError.  HDOP not Hatt as stated in the GPSman.
 		/// </summary>
-		public double HDOP = -1.0;
+		public double HDOP = GPSToolKit.DATA_NOT_VALID;
 		/// <summary>
 		/// PDOP with respect to EstimatedPositionError.
 		/// </summary>
-		public double PDOP = -1.0;
+		public double PDOP = GPSToolKit.DATA_NOT_VALID;
 		/// <summary>
 		/// VDOP directly linked to VVWK 0x31 packet only.
 		/// </summary>
-		public double VDOP = -1.0;
+		public double VDOP = GPSToolKit.DATA_NOT_VALID;
 		/// <summary>
 		/// Magnetic variation has the ability to turn an observed heading into a true heading.
 		/// </summary>
@@ -72,6 +72,6 @@ namespace PelnoTia.GPSToolKit
 		/// ID of the reference station used for DGPS.  This is not normally
 		/// available on devices from Garmin.
 		/// </summary>
-		public int DGPSRefStationID = -1;
+		public int DGPSRefStationID = GPSToolKit.DATA_NOT_VALID;
 	}
 }

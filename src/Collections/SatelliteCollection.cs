@@ -31,10 +31,10 @@ namespace PelnoTia.GPSToolKit.Collections
 		{
 			get
 			{
-				// A null slot reads back as a placeholder Satellite with -1, never as null.
+				// A null slot reads back as a placeholder Satellite with PRN DATA_NOT_VALID, never as null.
 				if (this.List[index] == null)
 				{
-					return new Satellite(-1);
+					return new Satellite(GPSToolKit.DATA_NOT_VALID);
 				}
 				else
 				{

@@ -100,13 +100,13 @@ namespace PelnoTia.GPSToolKit.Garmin
                     // The constant converts radians to degrees. Atan gives the angle
                     // counterclockwise from east, and 90 minus it gives a clockwise bearing from
                     // north. For example, north 1 and east 1 give 45.
-                    heading = 90 - Math.Atan(m_vel_north / m_vel_east) * 57.29577951308232;
+                    heading = 90 - Math.Atan(m_vel_north / m_vel_east) * GarminPosition.RAD_TO_DEG;
                 }
                 else if (m_vel_east < 0)
                 {
                     // For example, north 1 and east -1 give atan(-1) = -45 degrees, so 270 + 45 =
                     // 315.
-                    heading = 270 - Math.Atan(m_vel_north / m_vel_east) * 57.29577951308232;
+                    heading = 270 - Math.Atan(m_vel_north / m_vel_east) * GarminPosition.RAD_TO_DEG;
                 }
             }
             else if (m_vel_north < 0)

@@ -12,7 +12,7 @@ namespace PelnoTia.GPSToolKit.Garmin
 		/// </summary>
 		protected const double SEMICIRCLES_TO_DECIMAL_DEGREES = 180.0 / (0x80000000U);
 		protected const double DECIMAL_DEGREES_TO_SEMICIRCLES = 0x80000000U / 180.0;
-		protected const double RAD_TO_DEG = 180 / Math.PI;
+		internal const double RAD_TO_DEG = 180 / Math.PI;
 
 		private double m_Latitude;
 		private double m_Longitude;

@@ -13,7 +13,7 @@ namespace PelnoTia.GPSToolKit.Garmin.Tracks
 
 			//Spec says 0x7fffffff = 2147483647 denotes invalid
 			//0xffffffff = 4294967295 is treated as invalid as well
-			if(m_GarminTime == unchecked( (uint) 2147483647) || m_GarminTime == unchecked( (uint) 4294967295))
+			if(m_GarminTime == 2147483647 || m_GarminTime == 4294967295)
 				m_GarminTime = 0;
 			// Any nonzero byte counts as the start of a new segment.
 			m_NewTrackSegment = BitConverter.ToBoolean(p.RawData, 12);

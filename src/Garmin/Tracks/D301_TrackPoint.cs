@@ -12,8 +12,8 @@ namespace PelnoTia.GPSToolKit.Garmin.Tracks
 	internal class D301_TrackPoint : GarminTrackPoint
 	{
 		#region private members
-        private float m_alt = 1.0E+25f;
-		private float m_dpth = 1.0E+25f;
+        private float m_alt = UNKNOWN_VALUE;
+		private float m_dpth = UNKNOWN_VALUE;
 		#endregion
 
 		/// <summary>

@@ -79,8 +79,8 @@ namespace PelnoTia.GPSToolKit.Garmin.LinkProtocol.PhysicalProtocol
 				// Reads the DLE start byte, the ID and the size: 3 bytes, 500 ms timeout.
 				byte[] TempBytes = SerialPort.ReadBinary(3, 500); //should block when data isn't there...
 				
-				// A packet must begin with byte 16.
-				if ((TempBytes.Length == 0) || (TempBytes[0] != 16))
+				// A packet must begin with DLE.
+				if ((TempBytes.Length == 0) || (TempBytes[0] != PhysicalProto.DLE))
 				{
 					if (TempBytes.Length == 0)
 						throw(new PelnoTia.GPSToolKit.Garmin.Exceptions.NoDataInReceiveQueueException());
