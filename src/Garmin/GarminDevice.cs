@@ -813,8 +813,7 @@ namespace PelnoTia.GPSToolKit
 
 				packet = new ProductRequestPacket();
 
-				// The extra argument selects a different SendPacket overload; its meaning is not
-				// shown here.
+				// The third argument allows no resend after a NAK.
 				if (m_Link.SendPacket(packet, RequestTimeoutMsecs,0) == false)
 				{
 					throw new ACKNotReceivedException();
