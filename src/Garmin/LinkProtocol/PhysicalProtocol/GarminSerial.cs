@@ -60,11 +60,11 @@ namespace PelnoTia.GPSToolKit.Garmin.LinkProtocol.PhysicalProtocol
 						OnRawPacketReceived(this, new OnRawPacketReceivedEventArgs(TempBytes));
 				}
 			}
-			catch(Exception d)
+			catch(Exception ex)
 			{
 				// An empty queue just ends the loop; any other failure discards the receive queue
 				// to regain framing.
-				if (d.GetType() != typeof(NoDataInReceiveQueueException))
+				if (ex.GetType() != typeof(NoDataInReceiveQueueException))
 					SerialPort.ClearRQ();
 			}
 		}
